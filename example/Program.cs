@@ -16,6 +16,7 @@ public static class Program
     {
         RegisterScenes();
         Engine.Load(0);
+        Engine.Frame();
         Console.WriteLine(Status());
 
         string line;
@@ -81,15 +82,15 @@ public static class Program
         var hasNumber = words.Length == 2
             && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 
-        switch (words.Length == 1 || hasNumber ? words[0] : string.Empty)
+        switch (words.Length == 1 ? words[0] : hasNumber ? words[0] + " N" : string.Empty)
         {
-            case "tap" when !hasNumber:
+            case "tap":
                 Engine.Frame(new Touch());
                 break;
-            case "swipe" when hasNumber:
+            case "swipe N":
                 Engine.Frame(new Touch { deltaPosition = new Vector2(number, 0) });
                 break;
-            case "wait" when hasNumber && number >= 0:
+            case "wait N" when number >= 0:
                 for (var i = 0; i < Math.Round(number / Engine.FixedStep); i++) Engine.Frame();
                 break;
             case "play" when menu:
