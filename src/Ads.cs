@@ -19,7 +19,7 @@ public class Ads : MonoBehaviour
 
     /// <summary>
     /// Polls once a second; after about 11 failed checks it gives up and loads the game scene
-    /// instead of waiting forever.
+    /// instead of waiting forever. Once the ad is ready it is shown.
     /// </summary>
     IEnumerator WaitForAd(string adName = "")
     {
@@ -32,15 +32,14 @@ public class Ads : MonoBehaviour
 
             yield return new WaitForSeconds(1);
         }
+
+        var options = new ShowOptions { resultCallback = HandleShowResult };
+        Advertisement.Show(adName, options);
     }
 
     void ShowAdWhenReady()
     {
-        // The wait runs alongside the Show call below, so Show is attempted at once rather than
-        // after the ad becomes ready.
         StartCoroutine(WaitForAd(AdsManager.AdName));
-        var options = new ShowOptions { resultCallback = HandleShowResult };
-        Advertisement.Show(AdsManager.AdName, options);
     }
 
     void HandleShowResult(ShowResult result)

@@ -235,9 +235,19 @@ public class JobTests
     }
 
     [Fact]
-    public void AdSceneGivesUpAfterAboutElevenSecondsWhenNoAdGetsReady()
+    public void AdSceneShowsTheAdOnceReadyAndGivesUpAfterAboutElevenSecondsWhenNoAdGetsReady()
     {
         Run("wait 0.02");
+        Advertisement.SetReady(false);
+        Engine.Load(2);
+
+        Run("wait 3");
+        Assert.Equal(2, Engine.ActiveScene);
+
+        Advertisement.SetReady(true);
+        Run("wait 1");
+        Assert.Equal(1, Engine.ActiveScene);
+
         Advertisement.SetReady(false);
         Engine.Load(2);
 

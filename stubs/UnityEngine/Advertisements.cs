@@ -1,5 +1,5 @@
 // Stand-in for the video ad service: no ad network is reachable here and no real ad is shown. Each
-// placement is ready once the service is initialised; a shown ad finishes at once.
+// placement is ready once the service is initialised; a shown ad finishes at once, one not ready fails.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -34,27 +34,23 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>
-        /// For a test's own call: while false no ad gets ready, and a Show waits with no answer.
+        /// For a test's own call: while false no ad gets ready.
         /// </summary>
         public static void SetReady(bool ready)
         {
             fill = ready;
         }
 
-        /// <summary>
-        /// Fails before the service is initialised.
-        /// </summary>
         public static void Show(string placementId, ShowOptions options)
         {
-            if (!initialized)
+            if (!IsReady(placementId))
             {
                 options.resultCallback(ShowResult.Failed);
+                return;
             }
-            else if (fill)
-            {
-                Console.WriteLine($"ad shown: {(placementId == string.Empty ? "plain" : placementId)}");
-                options.resultCallback(ShowResult.Finished);
-            }
+
+            Console.WriteLine($"ad shown: {(placementId == string.Empty ? "plain" : placementId)}");
+            options.resultCallback(ShowResult.Finished);
         }
     }
 }
