@@ -261,10 +261,10 @@ public class PlayerManager : MonoBehaviour
 
     /// <summary>
     /// Pauses the game when the app goes to the background, and toggles it only when the state
-    /// actually differs.
+    /// actually differs and the first touch has removed the arrows.
     /// </summary>
     void OnApplicationPause(bool pause)
     {
-        if (pause != Pause) OnPauseClick();
+        if (pause != Pause && !Arrows) OnPauseClick();
     }
 }

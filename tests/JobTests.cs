@@ -90,7 +90,7 @@ public class JobTests
     public void GameOpensPausedWithArrowsAndBestUntilTheFirstTouch()
     {
         PlayerManager.BestScore = 7;
-        Run("play", "wait 1");
+        Run("play", "wait 1", "background", "foreground");
 
         Assert.True(PlayerManager.Pause);
         Assert.True(Manager.Arrows);

@@ -33,7 +33,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Replaces the running scene's objects by those the scene's builder makes, then sends Awake
-        /// to them all; statics stay.
+        /// to them all, then OnApplicationPause(false) as the app is running; statics stay.
         /// </summary>
         public static void Load(int buildIndex)
         {
@@ -43,6 +43,7 @@ namespace UnityEngine
             ActiveScene = buildIndex;
             builders[buildIndex]();
             Behaviours().ForEach(b => Send(b, "Awake"));
+            Broadcast("OnApplicationPause", false);
         }
 
         /// <summary>
