@@ -11,9 +11,9 @@ public class ObstacleMovement : MonoBehaviour
 
     public static float Speed { get; set; }
 
-    void Start()
+    public static void ResetSpeed()
     {
-        // Speed is static and shared, so every obstacle's Start resets it for all of them.
+        // Speed is static and shared by all obstacles, so PlayerManager resets it once a run.
         Speed = MAX_SPEED;
     }
 

@@ -47,6 +47,7 @@ public class PlayerManager : MonoBehaviour
         Pause = firstTimeDie = enableContinue = true;
 
         Score = PlayerData.Score;
+        ObstacleMovement.ResetSpeed();
 
         // Returning from a rewarded ad: clear the marker and allow only one continue per run.
         if (AdsManager.IsReward)

@@ -131,6 +131,10 @@ public class JobTests
             Assert.NotEqual(colour, camera.backgroundColor);
             Assert.True(ObstacleMovement.Speed <= -0.58f + 1e-4f);
         }
+
+        var speed = ObstacleMovement.Speed;
+        Run("wait 1");
+        Assert.Equal(speed, ObstacleMovement.Speed);
     }
 
     [Fact]
