@@ -5,6 +5,6 @@ public class RollTube : MonoBehaviour
     void Update()
     {
         // Spins a little every frame regardless of game state.
-        transform.Rotate(new Vector3(0, 0, transform.rotation.z + 2));
+        transform.Rotate(new Vector3(0, 0, 2));
     }
 }

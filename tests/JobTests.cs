@@ -83,7 +83,7 @@ public class JobTests
 
         Run("wait 0.1");
 
-        Assert.InRange(Program.Angle(Object.FindObjectOfType<RollTube>().transform), 10, 11);
+        Assert.Equal(10, Program.Angle(Object.FindObjectOfType<RollTube>().transform), 3);
     }
 
     [Fact]
