@@ -7,14 +7,14 @@ public class ObstacleMovement : MonoBehaviour
     /// <summary>
     /// A const is not serialized, so this value cannot be changed from the inspector.
     /// </summary>
-    [SerializeField] private const float MAX_SPEED = -0.4f;
+    [SerializeField] private const float START_SPEED = -0.4f;
 
     public static float Speed { get; set; }
 
     public static void ResetSpeed()
     {
         // Speed is static and shared by all obstacles, so PlayerManager resets it once a run.
-        Speed = MAX_SPEED;
+        Speed = START_SPEED;
     }
 
     void FixedUpdate()
