@@ -23,7 +23,7 @@ public class ObstaclesGenerator : MonoBehaviour
         // With tubeLength 60 this builds rings at z 20, 30, 40 and 50.
         for (var i = 20; i < tubeLength; i += 10)
         {
-            RandomizeGenerator(i);
+            GenerateRandomRing(i);
         }
     }
 
@@ -43,7 +43,7 @@ public class ObstaclesGenerator : MonoBehaviour
         // A new ring is placed at tubeLength - 5 only when something was removed and no obstacle
         // already sits at or beyond that point, so one ring passing out spawns one replacement.
         if(objToDie.Count > 0 && !IsDuplicate()){
-            RandomizeGenerator(tubeLength + (int)DIE_POSITION);
+            GenerateRandomRing(tubeLength + (int)DIE_POSITION);
         }
     }
 
@@ -60,7 +60,7 @@ public class ObstaclesGenerator : MonoBehaviour
     /// Picks one of ten layouts; values 6-7 and 8-9 share a case, so the three-piece layouts come
     /// up twice as often.
     /// </summary>
-    private void RandomizeGenerator(int z)
+    private void GenerateRandomRing(int z)
     {
         var obstaclesToRender = new List<Obstacle>();
         var value = Random.Range(0, 10);
@@ -108,16 +108,15 @@ public class ObstaclesGenerator : MonoBehaviour
         obstaclesToRender.ForEach(obs => { GeneratePrefab(obs); });
     }
 
-    // ReSharper disable once ParameterHidesMember
-    void GeneratePrefab(Obstacle Obstacle)
+    void GeneratePrefab(Obstacle obstacle)
     {
         // Each piece takes a random prefab; the list must not be empty.
         var randomPrefab = Random.Range(0, ObstaclePrefabs.Count);
 
         obstacles.Add(Instantiate(
             ObstaclePrefabs[randomPrefab],
-            Obstacle.Position,
-            Obstacle.Rotation,
+            obstacle.Position,
+            obstacle.Rotation,
             transform
         ));
     }
