@@ -218,7 +218,6 @@ public class PlayerManager : MonoBehaviour
         NextScene();
     }
 
-    // ReSharper disable once IdentifierTypo
     void NextScene()
     {
         Mask.SetActive(true);

@@ -12,7 +12,7 @@ public class TubeMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Not called from the code shown in this class.
+    /// Not called by any script.
     /// </summary>
     void RotatePlayerForward()
     {
